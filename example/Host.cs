@@ -98,10 +98,12 @@ public class Host
 	{
 		GameObject main = GameObject.FindGameObjectWithTag ("MainScripts");
 		Console.WriteLine ("Scene {0}; coins {1}, diamonds {2}, energy {3}", Engine.ActiveScene, main.GetComponent<CoinManager> ().Coin, main.GetComponent<DiamondManager> ().Diamond, main.GetComponent<EnergyManager> ().Energy);
-		foreach (Object o in Object.FindObjectsOfType (typeof (Selectable)).Concat (Object.FindObjectsOfType (typeof (Text)))) {
-			Component c = (Component)o;
-			string label = "  " + (c.name == "Text" ? c.transform.parent.name + "/" : "") + c.name + ": ";
-			Console.WriteLine (label + (o is Text t ? t.text : o is Slider s ? s.value.ToString () : o is InputField i ? i.text : ((Button)o).interactable ? "button" : "button (locked)"));
+		foreach (Component c in Object.FindObjectsOfType (typeof (MonoBehaviour))) {
+			string value = c is Slider s ? s.value.ToString () : c is InputField i ? i.text : c is Text t && c.name != "Text" ? t.text : null;
+			if (c is Button b)
+				value = (b.interactable ? "button " : "locked button ") + b.GetComponentInChildren<Text> ().text;
+			if (value != null)
+				Console.WriteLine ("  " + c.name + ": " + value);
 		}
 	}
 
@@ -239,7 +241,8 @@ public class Host
 		Listen (play, "ZoomSlider", "UpdateZoom");
 		Add<GameController> ("GameController").Materials = Enumerable.Range (0, 6).Select (i => new Material ("Citizen " + i)).ToArray ();
 		GameObject player = new GameObject ("Player") { tag = "Player" };
-		Fill (player.AddComponent<PlayerLook> ());
+		player.AddComponent<PlayerLook> ().ZoomSlider = play.ZoomSlider;
+		Fill (player.GetComponent<PlayerLook> ());
 		player.AddComponent<PlayerAnimations> ();
 		Transform holder = Child (player.transform, "WeaponHolder");
 		holder.gameObject.AddComponent<WeaponStability> ();

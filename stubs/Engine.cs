@@ -275,6 +275,7 @@ namespace UnityEngine
 			GameObject.Scene.Where (g => !g.kept && g.transform.parent == null).ToList ().ForEach (DestroyNow);
 			ActiveScene = scene;
 			Build (Scenes [scene]);
+			StartAll ();
 		}
 
 		internal static void LoadNext (string scene)
@@ -286,11 +287,7 @@ namespace UnityEngine
 		{
 			Time.Advance (seconds);
 			Behaviour[] all = GameObject.Scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<Behaviour> ().ToArray ();
-			foreach (Behaviour b in all)
-				if (Live (b) && !b.started) {
-					b.started = true;
-					Call (b, "Start");
-				}
+			StartAll ();
 			foreach (Behaviour b in all)
 				if (Live (b) && b.started)
 					Call (b, "Update");
@@ -311,6 +308,16 @@ namespace UnityEngine
 				nextScene = null;
 				Load (scene);
 			}
+		}
+
+		/// <summary>Start comes before a behaviour's first frame, so before any tap on a new scene.</summary>
+		static void StartAll ()
+		{
+			foreach (Behaviour b in GameObject.Scene.SelectMany (g => g.components).OfType<Behaviour> ().ToArray ())
+				if (Live (b) && !b.started) {
+					b.started = true;
+					Call (b, "Start");
+				}
 		}
 
 		static bool Live (Behaviour b)
