@@ -5,10 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public struct Ray
-	{
-		public Vector3 origin, direction;
-	}
+	public struct Ray { public Vector3 origin, direction; }
 
 	public struct RaycastHit
 	{
@@ -30,7 +27,7 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		static List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
+		static List<string> names = new List<string> { "Default", "", "", "", "", "UI", "", "" };
 
 		public static int NameToLayer (string layerName)
 		{
@@ -39,10 +36,7 @@ namespace UnityEngine
 			return names.IndexOf (layerName);
 		}
 
-		public static int GetMask (params string[] layerNames)
-		{
-			return layerNames.Aggregate (0, (mask, n) => mask | 1 << NameToLayer (n));
-		}
+		public static int GetMask (params string[] layerNames) { return layerNames.Aggregate (0, (mask, n) => mask | 1 << NameToLayer (n)); }
 	}
 
 	public static class Physics
@@ -64,39 +58,18 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		/// <summary>The slab test in the collider's space.</summary>
+		/// <summary>The slab test in the collider's space; the normal faces the ray.</summary>
 		static bool Hit (Collider c, Ray ray, float maxDistance, out RaycastHit hit)
 		{
-			hit = default (RaycastHit);
-			Quaternion toLocal = Quaternion.Inverse (c.transform.rotation);
-			Vector3 dir = ray.direction.normalized;
-			Vector3 o = c.transform.InverseTransformPoint (ray.origin) - c.center, d = toLocal * dir;
+			Vector3 dir = ray.direction.normalized, o = c.transform.InverseTransformPoint (ray.origin) - c.center, d = Quaternion.Inverse (c.transform.rotation) * dir;
 			float near = 0, far = maxDistance;
-			int side = -1;
 			for (int i = 0; i < 3; i++) {
-				float half = c.size [i] / 2;
-				if (Mathf.Abs (d [i]) < 1e-6f) {
-					if (o [i] < -half || o [i] > half)
-						return false;
-					continue;
-				}
-				float t1 = (-half - o [i]) / d [i], t2 = (half - o [i]) / d [i];
-				if (t1 > t2) {
-					float t = t1;
-					t1 = t2;
-					t2 = t;
-				}
-				if (t1 > near) {
-					near = t1;
-					side = i;
-				}
-				far = System.Math.Min (far, t2);
-				if (near > far)
-					return false;
+				float t1 = (-c.size [i] / 2 - o [i]) / d [i], t2 = (c.size [i] / 2 - o [i]) / d [i];
+				near = System.Math.Max (near, System.Math.Min (t1, t2));
+				far = System.Math.Min (far, System.Math.Max (t1, t2));
 			}
-			Vector3 normal = side < 0 ? -dir : c.transform.rotation * new Vector3 (side == 0 ? -System.Math.Sign (d.x) : 0, side == 1 ? -System.Math.Sign (d.y) : 0, side == 2 ? -System.Math.Sign (d.z) : 0);
-			hit = new RaycastHit { point = ray.origin + dir * near, normal = normal, distance = near, collider = c };
-			return true;
+			hit = new RaycastHit { point = ray.origin + dir * near, normal = -dir, distance = near, collider = c };
+			return near <= far;
 		}
 	}
 
@@ -139,16 +112,10 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material (string name)
-		{
-			this.name = name;
-		}
+		public Material (string name) { this.name = name; }
 	}
 
-	public class Renderer : Component
-	{
-		public Material material;
-	}
+	public class Renderer : Component { public Material material; }
 
 	public class LineRenderer : Renderer { }
 
@@ -156,10 +123,7 @@ namespace UnityEngine
 
 	public class Light : Behaviour { }
 
-	public class Camera : Behaviour
-	{
-		public float fieldOfView = 60;
-	}
+	public class Camera : Behaviour { public float fieldOfView = 60; }
 
 	public class Animator : Behaviour
 	{
@@ -181,15 +145,9 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	public class Text : MonoBehaviour
-	{
-		public string text = "";
-	}
+	public class Text : MonoBehaviour { public string text = ""; }
 
-	public class Image : MonoBehaviour
-	{
-		public Color color = Color.white;
-	}
+	public class Image : MonoBehaviour { public Color color = new Color (1, 1, 1); }
 
 	/// <summary>Listener and Handler stand for the control's bound "On Value Changed" handler.</summary>
 	public class Selectable : MonoBehaviour
@@ -198,8 +156,11 @@ namespace UnityEngine.UI
 		public MonoBehaviour Listener;
 		public string Handler;
 
-		protected void Changed ()
+		protected void Changed<T> (ref T current, T value)
 		{
+			if (Equals (current, value))
+				return;
+			current = value;
 			if (Listener != null)
 				Engine.Call (Listener, Handler);
 		}
@@ -212,30 +173,13 @@ namespace UnityEngine.UI
 		public float minValue, maxValue = 1;
 		float current;
 
-		public float value {
-			get { return current; }
-			set {
-				value = Mathf.Clamp (value, minValue, maxValue);
-				if (value == current)
-					return;
-				current = value;
-				Changed ();
-			}
-		}
+		public float value { get { return current; } set { Changed (ref current, Mathf.Clamp (value, minValue, maxValue)); } }
 	}
 
 	public class InputField : Selectable
 	{
 		string current = "";
 
-		public string text {
-			get { return current; }
-			set {
-				if (value == current)
-					return;
-				current = value;
-				Changed ();
-			}
-		}
+		public string text { get { return current; } set { Changed (ref current, value); } }
 	}
 }

@@ -21,30 +21,16 @@ namespace UnityEngine
 			return aNull || bNull ? aNull && bNull : ReferenceEquals (a, b);
 		}
 
-		public static bool operator != (Object a, Object b)
-		{
-			return !(a == b);
-		}
-
-		public static implicit operator bool (Object o)
-		{
-			return o != null;
-		}
+		public static bool operator != (Object a, Object b) { return !(a == b); }
+		public static implicit operator bool (Object o) { return o != null; }
 
 		public static T Instantiate<T> (T original) where T : Object
 		{
 			return Engine.Clone (original as GameObject) as T;
 		}
 
-		public static void Destroy (Object obj)
-		{
-			Engine.doomed.Add (obj as GameObject ?? ((Component)obj).gameObject);
-		}
-
-		public static void DontDestroyOnLoad (Object obj)
-		{
-			((GameObject)obj).kept = true;
-		}
+		public static void Destroy (Object obj) { Engine.doomed.Add (obj as GameObject ?? ((Component)obj).gameObject); }
+		public static void DontDestroyOnLoad (Object obj) { ((GameObject)obj).kept = true; }
 
 		public static Object[] FindObjectsOfType (Type type)
 		{
@@ -93,33 +79,18 @@ namespace UnityEngine
 			return c;
 		}
 
-		public T GetComponent<T> ()
-		{
-			return components.OfType<T> ().FirstOrDefault ();
-		}
+		public T GetComponent<T> () { return components.OfType<T> ().FirstOrDefault (); }
 
 		public T GetComponentInChildren<T> ()
 		{
-			T found = GetComponent<T> ();
-			for (int i = 0; found == null && i < transform.childCount; i++)
-				found = transform.GetChild (i).gameObject.GetComponentInChildren<T> ();
-			return found;
+			return children.Select (c => c.GetComponentInChildren<T> ()).Prepend (GetComponent<T> ()).FirstOrDefault (c => c != null);
 		}
 
-		public static GameObject Find (string name)
-		{
-			return Scene.FirstOrDefault (g => g.name == name && g.activeInHierarchy);
-		}
+		internal GameObject[] children { get { return Enumerable.Range (0, transform.childCount).Select (i => transform.GetChild (i).gameObject).ToArray (); } }
 
-		public static GameObject FindGameObjectWithTag (string tag)
-		{
-			return FindGameObjectsWithTag (tag).FirstOrDefault ();
-		}
-
-		public static GameObject[] FindGameObjectsWithTag (string tag)
-		{
-			return Scene.Where (g => g.tag == tag && g.activeInHierarchy).ToArray ();
-		}
+		public static GameObject Find (string name) { return Scene.FirstOrDefault (g => g.name == name && g.activeInHierarchy); }
+		public static GameObject FindGameObjectWithTag (string tag) { return FindGameObjectsWithTag (tag).FirstOrDefault (); }
+		public static GameObject[] FindGameObjectsWithTag (string tag) { return Scene.Where (g => g.tag == tag && g.activeInHierarchy).ToArray (); }
 	}
 
 	public class Component : Object
@@ -128,20 +99,17 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public T GetComponent<T> () { return gameObject.GetComponent<T> (); }
+		public T GetComponentInChildren<T> () { return gameObject.GetComponentInChildren<T> (); }
 
-		public T GetComponent<T> ()
+		internal Component Copy ()
 		{
-			return gameObject.GetComponent<T> ();
-		}
-
-		public T GetComponentInChildren<T> ()
-		{
-			return gameObject.GetComponentInChildren<T> ();
-		}
-
-		internal virtual Component Copy ()
-		{
-			return (Component)MemberwiseClone ();
+			Component c = (Component)MemberwiseClone ();
+			if (c is MonoBehaviour m)
+				m.routines = new List<MonoBehaviour.Routine> ();
+			if (c is Behaviour b)
+				b.awoken = b.started = false;
+			return c;
 		}
 	}
 
@@ -149,23 +117,13 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		internal bool awoken, started;
-
-		internal override Component Copy ()
-		{
-			Behaviour b = (Behaviour)base.Copy ();
-			b.awoken = b.started = false;
-			return b;
-		}
 	}
 
 	public class WaitForSeconds
 	{
 		internal float seconds;
 
-		public WaitForSeconds (float seconds)
-		{
-			this.seconds = seconds;
-		}
+		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -179,32 +137,19 @@ namespace UnityEngine
 
 		internal List<Routine> routines = new List<Routine> ();
 
-		internal override Component Copy ()
-		{
-			MonoBehaviour m = (MonoBehaviour)base.Copy ();
-			m.routines = new List<Routine> ();
-			return m;
-		}
-
 		public void StartCoroutine (IEnumerator routine)
 		{
 			Start (new Routine { Steps = routine });
 		}
 
-		public void Invoke (string methodName, float time)
-		{
-			InvokeRepeating (methodName, time, -1);
-		}
+		public void Invoke (string methodName, float time) { InvokeRepeating (methodName, time, -1); }
 
 		public void InvokeRepeating (string methodName, float time, float repeatRate)
 		{
 			Start (new Routine { Steps = Invoker (methodName, time, repeatRate), Invoked = methodName });
 		}
 
-		public void CancelInvoke (string methodName)
-		{
-			routines.RemoveAll (r => r.Invoked == methodName);
-		}
+		public void CancelInvoke (string methodName) { routines.RemoveAll (r => r.Invoked == methodName); }
 
 		IEnumerator Invoker (string methodName, float time, float repeatRate)
 		{
@@ -252,7 +197,8 @@ namespace UnityEngine
 			later.Clear ();
 			doomed.Clear ();
 			nextScene = ActiveScene = null;
-			Time.Reset ();
+			Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0;
+			Time.timeScale = 1;
 			Input.axes.Clear ();
 			Input.touches = new Touch[0];
 			PlayerPrefs.values.Clear ();
@@ -262,7 +208,6 @@ namespace UnityEngine
 			Vungle.Available = true;
 		}
 
-		/// <summary>Runs a layout, then wakes every active object it made.</summary>
 		public static void Build (Action layout)
 		{
 			layout ();
@@ -278,10 +223,7 @@ namespace UnityEngine
 			StartAll ();
 		}
 
-		internal static void LoadNext (string scene)
-		{
-			nextScene = scene;
-		}
+		internal static void LoadNext (string scene) { nextScene = scene; }
 
 		public static void Step (float seconds)
 		{
@@ -295,9 +237,9 @@ namespace UnityEngine
 				foreach (MonoBehaviour.Routine r in m.routines.ToArray ())
 					if (!m.destroyed && m.routines.Contains (r) && r.Due <= Time.time)
 						m.Resume (r);
-			List<Action> now = later;
-			later = new List<Action> ();
-			now.ForEach (a => a ());
+			foreach (Action a in later.ToArray ())
+				a ();
+			later.Clear ();
 			while (doomed.Count > 0) {
 				GameObject g = doomed [0];
 				doomed.RemoveAt (0);
@@ -310,7 +252,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Start comes before a behaviour's first frame, so before any tap on a new scene.</summary>
+		// Start comes before a behaviour's first frame, so before any tap on a new scene.
 		static void StartAll ()
 		{
 			foreach (Behaviour b in GameObject.Scene.SelectMany (g => g.components).OfType<Behaviour> ().ToArray ())
@@ -320,10 +262,7 @@ namespace UnityEngine
 				}
 		}
 
-		static bool Live (Behaviour b)
-		{
-			return b.awoken && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy;
-		}
+		static bool Live (Behaviour b) { return b.awoken && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy; }
 
 		/// <summary>Calls a method by name, as Unity calls its messages; an exception is logged, not thrown.</summary>
 		public static object Call (object target, string method, params object[] args)
@@ -346,16 +285,16 @@ namespace UnityEngine
 					b.awoken = true;
 					Call (b, "Awake");
 				}
-			for (int i = 0; i < g.transform.childCount; i++)
-				Awaken (g.transform.GetChild (i).gameObject);
+			foreach (GameObject child in g.children)
+				Awaken (child);
 		}
 
 		static void DestroyNow (GameObject g)
 		{
 			if (g.destroyed)
 				return;
-			while (g.transform.childCount > 0)
-				DestroyNow (g.transform.GetChild (0).gameObject);
+			foreach (GameObject child in g.children)
+				DestroyNow (child);
 			foreach (Behaviour b in g.components.OfType<Behaviour> ())
 				if (b.awoken)
 					Call (b, "OnDestroy");
@@ -382,8 +321,8 @@ namespace UnityEngine
 		{
 			g.asset = true;
 			GameObject.Scene.Remove (g);
-			for (int i = 0; i < g.transform.childCount; i++)
-				MarkAsset (g.transform.GetChild (i).gameObject);
+			foreach (GameObject child in g.children)
+				MarkAsset (child);
 		}
 
 		/// <summary>Copies a hierarchy and points the copies' references inside it at the copies.</summary>
@@ -391,19 +330,18 @@ namespace UnityEngine
 		{
 			Dictionary<Object, Object> copies = new Dictionary<Object, Object> ();
 			GameObject copy = CopyTree (original, null, copies);
+			Func<object, object> copied = v => v is Object o && copies.ContainsKey (o) ? copies [o] : v;
 			foreach (Component c in copies.Values.OfType<Component> ())
 				for (Type t = c.GetType (); t != typeof (Object); t = t.BaseType)
 					foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
 						object value = f.GetValue (c);
-						if (value is Object o && copies.ContainsKey (o))
-							f.SetValue (c, copies [o]);
-						else if (value is Object[] array) {
+						if (value is Object[] array) {
 							Array list = (Array)array.Clone ();
 							for (int i = 0; i < list.Length; i++)
-								if (array [i] != null && copies.ContainsKey (array [i]))
-									list.SetValue (copies [array [i]], i);
-							f.SetValue (c, list);
+								list.SetValue (copied (array [i]), i);
+							value = list;
 						}
+						f.SetValue (c, copied (value));
 					}
 			Awaken (copy);
 			return copy;
@@ -425,8 +363,8 @@ namespace UnityEngine
 				c.components.Add (copy);
 				copies [k] = copy;
 			}
-			for (int i = 0; i < g.transform.childCount; i++)
-				CopyTree (g.transform.GetChild (i).gameObject, c.transform, copies);
+			foreach (GameObject child in g.children)
+				CopyTree (child, c.transform, copies);
 			return c;
 		}
 	}

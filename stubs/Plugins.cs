@@ -1,6 +1,5 @@
-// Stand-ins for the ad and billing plug-ins (not the real SDKs): no network, no payment. Unity Ads is
-// ready and finishes unless a test says otherwise; Vungle finishes its ad on the next frame; AppLovin and
-// Chartboost have nothing cached; AdMob and the billing button only print. Billing answers unpaid.
+// Stand-ins for the ad and billing plug-ins (not the real SDKs), as README.md lists: no network, and
+// billing always answers unpaid.
 using System;
 using UnityEngine;
 

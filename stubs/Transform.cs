@@ -41,99 +41,48 @@ namespace UnityEngine
 			}
 		}
 
-		public Transform GetChild (int index)
-		{
-			return children [index];
-		}
-
-		public Transform Find (string n)
-		{
-			return children.FirstOrDefault (c => c.name == n);
-		}
-
-		public Transform FindChild (string n)
-		{
-			return Find (n);
-		}
-
-		public Vector3 TransformPoint (Vector3 p)
-		{
-			return position + rotation * p;
-		}
-
-		public Vector3 TransformPoint (float x, float y, float z)
-		{
-			return TransformPoint (new Vector3 (x, y, z));
-		}
-
-		public Vector3 InverseTransformPoint (Vector3 p)
-		{
-			return Quaternion.Inverse (rotation) * (p - position);
-		}
-
-		public void LookAt (Transform target)
-		{
-			rotation = Quaternion.LookRotation (target.position - position);
-		}
+		public Transform GetChild (int index) { return children [index]; }
+		public Transform Find (string n) { return children.FirstOrDefault (c => c.name == n); }
+		public Transform FindChild (string n) { return Find (n); }
+		public Vector3 TransformPoint (Vector3 p) { return position + rotation * p; }
+		public Vector3 TransformPoint (float x, float y, float z) { return TransformPoint (new Vector3 (x, y, z)); }
+		public Vector3 InverseTransformPoint (Vector3 p) { return Quaternion.Inverse (rotation) * (p - position); }
+		public void LookAt (Transform target) { rotation = Quaternion.LookRotation (target.position - position); }
 	}
 
 	public struct Vector2
 	{
 		public float x, y;
 
-		public Vector2 (float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
+		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 	}
 
 	public struct Vector3
 	{
 		public float x, y, z;
 
-		public Vector3 (float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
+		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
 		public static Vector3 zero { get { return new Vector3 (0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3 (1, 1, 1); } }
 		public static Vector3 forward { get { return new Vector3 (0, 0, 1); } }
-		public static Vector3 up { get { return new Vector3 (0, 1, 0); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public float magnitude { get { return Mathf.Sqrt (sqrMagnitude); } }
 		public Vector3 normalized { get { return magnitude > 1e-5f ? this / magnitude : zero; } }
 		public float this [int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
-
 		public static Vector3 operator + (Vector3 a, Vector3 b) { return new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3 (-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3 (a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator * (float d, Vector3 a) { return a * d; }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3 (a.x / d, a.y / d, a.z / d); }
-
-		public static float Distance (Vector3 a, Vector3 b)
-		{
-			return (a - b).magnitude;
-		}
-
-		public static Vector3 Lerp (Vector3 a, Vector3 b, float t)
-		{
-			return a + (b - a) * Mathf.Clamp01 (t);
-		}
+		public static float Distance (Vector3 a, Vector3 b) { return (a - b).magnitude; }
+		public static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp (t, 0, 1); }
 
 		public static Vector3 MoveTowards (Vector3 current, Vector3 target, float maxDistanceDelta)
 		{
 			Vector3 to = target - current;
 			return to.magnitude <= maxDistanceDelta ? target : current + to.normalized * maxDistanceDelta;
-		}
-
-		public override string ToString ()
-		{
-			return string.Format ("({0:0.00}, {1:0.00}, {2:0.00})", x, y, z);
 		}
 	}
 
@@ -141,13 +90,7 @@ namespace UnityEngine
 	{
 		public float x, y, z, w;
 
-		public Quaternion (float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public Quaternion (float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
 
 		public static Quaternion identity { get { return new Quaternion (0, 0, 0, 1); } }
 
@@ -160,13 +103,10 @@ namespace UnityEngine
 		/// <summary>Unity's order: z, then x, then y.</summary>
 		public static Quaternion Euler (float x, float y, float z)
 		{
-			return Axis (y, Vector3.up) * Axis (x, new Vector3 (1, 0, 0)) * Axis (z, Vector3.forward);
+			return Axis (y, new Vector3 (0, 1, 0)) * Axis (x, new Vector3 (1, 0, 0)) * Axis (z, Vector3.forward);
 		}
 
-		public static Quaternion Euler (Vector3 euler)
-		{
-			return Euler (euler.x, euler.y, euler.z);
-		}
+		public static Quaternion Euler (Vector3 euler) { return Euler (euler.x, euler.y, euler.z); }
 
 		public Vector3 eulerAngles {
 			get {
@@ -187,14 +127,11 @@ namespace UnityEngine
 			return Euler (-(float)Math.Asin (f.y) * Mathf.Rad2Deg, (float)Math.Atan2 (f.x, f.z) * Mathf.Rad2Deg, 0);
 		}
 
-		public static Quaternion Inverse (Quaternion q)
-		{
-			return new Quaternion (-q.x, -q.y, -q.z, q.w);
-		}
+		public static Quaternion Inverse (Quaternion q) { return new Quaternion (-q.x, -q.y, -q.z, q.w); }
 
 		public static Quaternion Lerp (Quaternion a, Quaternion b, float t)
 		{
-			t = Mathf.Clamp01 (t);
+			t = Mathf.Clamp (t, 0, 1);
 			float s = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w < 0 ? -1 : 1;
 			Quaternion q = new Quaternion (a.x + (s * b.x - a.x) * t, a.y + (s * b.y - a.y) * t, a.z + (s * b.z - a.z) * t, a.w + (s * b.w - a.w) * t);
 			float n = Mathf.Sqrt (q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
@@ -217,16 +154,9 @@ namespace UnityEngine
 	{
 		public float r, g, b, a;
 
-		public Color (float r, float g, float b, float a = 1)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
+		public Color (float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
 
 		public static Color green { get { return new Color (0, 1, 0); } }
-		public static Color white { get { return new Color (1, 1, 1); } }
 	}
 
 	public static class Mathf
@@ -235,9 +165,7 @@ namespace UnityEngine
 
 		public static float Sin (float f) { return (float)Math.Sin (f); }
 		public static float Sqrt (float f) { return (float)Math.Sqrt (f); }
-		public static float Abs (float f) { return Math.Abs (f); }
 		public static float Clamp (float v, float min, float max) { return Math.Max (min, Math.Min (max, v)); }
-		public static float Clamp01 (float v) { return Clamp (v, 0, 1); }
 	}
 
 	public static class Random
@@ -245,29 +173,21 @@ namespace UnityEngine
 		internal static System.Random generator = new System.Random (1);
 
 		public static int Range (int min, int max) { return generator.Next (min, max); }
-		public static float Range (float min, float max) { return min + (float)generator.NextDouble () * (max - min); }
 	}
 
 	public static class Time
 	{
-		public static float time, deltaTime, unscaledTime, unscaledDeltaTime, timeScale = 1;
+		public static float time, deltaTime, unscaledDeltaTime, timeScale = 1;
 
 		internal static void Advance (float seconds)
 		{
 			unscaledDeltaTime = seconds;
-			unscaledTime += seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
 		}
-
-		internal static void Reset ()
-		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
-			timeScale = 1;
-		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
@@ -282,15 +202,12 @@ namespace UnityEngine
 		public static Dictionary<string, float> axes = new Dictionary<string, float> ();
 		public static Touch[] touches = new Touch[0];
 
-		public static float GetAxisRaw (string axisName)
-		{
-			return axes.TryGetValue (axisName, out float v) ? v : 0;
-		}
+		public static float GetAxisRaw (string axisName) { return axes.TryGetValue (axisName, out float v) ? v : 0; }
 	}
 
 	public static class Screen
 	{
-		public static int width = 1280, height = 720;
+		public static int width = 1280;
 	}
 
 	public static class Debug
@@ -312,8 +229,6 @@ namespace UnityEngine
 
 		public static int GetInt (string key, int defaultValue = 0) { return values.TryGetValue (key, out object v) ? (int)v : defaultValue; }
 		public static void SetInt (string key, int value) { values [key] = value; }
-		public static float GetFloat (string key, float defaultValue = 0) { return values.TryGetValue (key, out object v) ? (float)v : defaultValue; }
-		public static void SetFloat (string key, float value) { values [key] = value; }
 		public static string GetString (string key, string defaultValue = "") { return values.TryGetValue (key, out object v) ? (string)v : defaultValue; }
 		public static void SetString (string key, string value) { values [key] = value; }
 		public static void Save () { }
@@ -321,10 +236,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load (string path)
-		{
-			return Engine.LoadAsset (path);
-		}
+		public static Object Load (string path) { return Engine.LoadAsset (path); }
 	}
 }
 
@@ -333,9 +245,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		/// <summary>Loads at the end of the frame, from the layouts the host registered.</summary>
-		public static void LoadScene (string sceneName)
-		{
-			Engine.LoadNext (sceneName);
-		}
+		public static void LoadScene (string sceneName) { Engine.LoadNext (sceneName); }
 	}
 }
