@@ -16,7 +16,11 @@ public class Host
 		Host host = new Host ();
 		string line;
 		while ((line = Console.ReadLine ()) != null)
-			host.Run (line);
+			try {
+				host.Run (line);
+			} catch (Exception e) {
+				Console.WriteLine ("Cannot run \"" + line + "\": " + e.Message);
+			}
 	}
 
 	public Host ()
