@@ -146,7 +146,7 @@ public class Host
 			if (f.FieldType == typeof (GameObject))
 				f.SetValue (c, Resources.Load (f.Name) as GameObject ?? Child (c.transform, f.Name).gameObject);
 			else if (typeof (Component).IsAssignableFrom (f.FieldType)) {
-				Object made = f.FieldType.Assembly == typeof (Host).Assembly || f.FieldType.Assembly == typeof (GameController).Assembly ? Object.FindObjectsOfType (f.FieldType).LastOrDefault () : null;
+				Object made = f.FieldType.Assembly == typeof (GameController).Assembly ? Object.FindObjectsOfType (f.FieldType).LastOrDefault () : null;
 				GameObject child = Child (c.transform, f.Name).gameObject;
 				f.SetValue (c, made ?? child.AddComponent (f.FieldType));
 				if (f.FieldType == typeof (Button))

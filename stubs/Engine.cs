@@ -228,9 +228,7 @@ namespace UnityEngine
 		public static void Step (float seconds)
 		{
 			Time.Advance (seconds);
-			Behaviour[] all = GameObject.Scene.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<Behaviour> ().ToArray ();
-			StartAll ();
-			foreach (Behaviour b in all)
+			foreach (Behaviour b in StartAll ())
 				if (Live (b) && b.started)
 					Call (b, "Update");
 			foreach (MonoBehaviour m in GameObject.Scene.SelectMany (g => g.components).OfType<MonoBehaviour> ().ToArray ())
@@ -253,13 +251,15 @@ namespace UnityEngine
 		}
 
 		// Start comes before a behaviour's first frame, so before any tap on a new scene.
-		static void StartAll ()
+		static Behaviour[] StartAll ()
 		{
-			foreach (Behaviour b in GameObject.Scene.SelectMany (g => g.components).OfType<Behaviour> ().ToArray ())
+			Behaviour[] all = GameObject.Scene.SelectMany (g => g.components).OfType<Behaviour> ().ToArray ();
+			foreach (Behaviour b in all)
 				if (Live (b) && !b.started) {
 					b.started = true;
 					Call (b, "Start");
 				}
+			return all;
 		}
 
 		static bool Live (Behaviour b) { return b.awoken && b.enabled && !b.destroyed && b.gameObject.activeInHierarchy; }
