@@ -35,8 +35,10 @@ public class ExchangePopup : MonoBehaviour
 
 	public void DiamondChanged ()
 	{
-		// Caps the entry at the current diamond balance; one diamond gives 20 coins, so 5 diamonds
-		// show 100 coins.
+		// Keeps the entry between 0 and the current diamond balance; one diamond gives 20 coins, so
+		// 5 diamonds show 100 coins.
+		if (int.Parse (DiamondIF.text == string.Empty ? "0" : DiamondIF.text) < 0)
+			DiamondIF.text = "0";
 		if (int.Parse (DiamondIF.text == string.Empty ? "0" : DiamondIF.text) < DiamondMngr.Diamond) {
 			CoinText.text = (int.Parse (DiamondIF.text == string.Empty ? "0" : DiamondIF.text) * 20).ToString ();
 		} else {

@@ -175,6 +175,8 @@ public class PlayScreenController : MonoBehaviour
 		// The fail reason is looked up by the enum name, so every GameOverType needs an entry in
 		// the language words.
 		FailedPanel.GetComponent<FailHud> ().FailReasonText.text = LanguageManager.Instance.ActiveLanguage.Words[type.ToString()];              
+		// A kill that fails the mission cancels the success its bullet camera has set going.
+		CancelInvoke ("SucceedMission");
 		StartCoroutine (FailPanel (3f));
 	}
 

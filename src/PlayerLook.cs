@@ -50,7 +50,7 @@ public class PlayerLook : MonoBehaviour
 					PlayerYTargetAngle += deltaPos.x * 30f * Time.unscaledDeltaTime / ZoomSlider.value;
 					PlayerXTargetAngle -= deltaPos.y * 30f * Time.unscaledDeltaTime / ZoomSlider.value;
 				}
-                if (t.phase == TouchPhase.Ended && t.fingerId == ZoomTouchId)
+                if ((t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled) && t.fingerId == ZoomTouchId)
                     ZoomTouchId = int.MinValue;
 			}
 		}

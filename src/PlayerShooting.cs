@@ -153,7 +153,7 @@ public class PlayerShooting : MonoBehaviour
 						GameObject blood = Instantiate (Blood);
 						blood.transform.parent = cit.transform;
 						blood.transform.localPosition = cit.transform.InverseTransformPoint (shootHit.point);
-						blood.transform.localRotation = Quaternion.Euler (cit.transform.InverseTransformPoint (shootHit.normal));
+						blood.transform.rotation = Quaternion.LookRotation (shootHit.normal);
 					}
 					
 				}
@@ -168,12 +168,13 @@ public class PlayerShooting : MonoBehaviour
 			// shielded.
 			citizensHit = citizensHit.OrderBy (x => x.Distance).ToList ();
 
+			bool liveTarget = citizensHit [0].Cit.tag == "Target" && !citizensHit [0].Cit.IsDead;
 			citizensHit [0].Cit.Hit (citizensHit [0].IsBack, citizensHit [0].IsHeadShot);
-			// When the shot leaves no target alive, a visible bullet is fired and the ammo
+			// When the shot kills the last live target, a visible bullet is fired and the ammo
 			// decrease waits 0.1 s.
-			if (!PlayScreenCtrl.IsThereAnyTargetAlive ()) {
+			if (liveTarget && !PlayScreenCtrl.IsThereAnyTargetAlive ()) {
 				CreateBullet BulletScript = GameObject.FindGameObjectWithTag ("BulletScript").GetComponent<CreateBullet> ();
-				BulletScript.FireBullet (gameObject.transform.position, shootHit.point, gameObject.transform.rotation);
+				BulletScript.FireBullet (gameObject.transform.position, shootRay.GetPoint (citizensHit [0].Distance), gameObject.transform.rotation);
 				timeToCheck = 0.1f;
 			}
 		}

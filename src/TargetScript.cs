@@ -86,9 +86,10 @@ public class TargetScript : MonoBehaviour
 		InAction = false;
 		NextActionIndex = Route.Length-1;
 		GameObject action = Route [NextActionIndex];
-		actionData = action.GetComponent<TargetActionData> ();
-		// Changes the shared component on the route point itself, not a copy.
-		actionData.Type = Enums.Action.Run;
+		// Changes the shared component on the route point itself, not a copy; the current action
+		// stays in actionData until the next one starts, so a death is judged by the action it
+		// happened in.
+		action.GetComponent<TargetActionData> ().Type = Enums.Action.Run;
 	}
 
 	void FinishWaitAction ()
@@ -98,9 +99,9 @@ public class TargetScript : MonoBehaviour
 
 	void Update ()
 	{
-		// Checked before the early return so a death during a no-die action is reported; it fires
-		// again on each later frame.
-		if (CitizenScript.IsDead && !actionData.CanDie) {
+		// Checked before the early return so a death during a no-die action is reported, once.
+		if (CitizenScript.IsDead && !actionData.CanDie && !IsDead) {
+			IsDead = true;
 			PlayScrnCtrl.FailedMission (Enums.GameOverType.Timing);
 		}
 

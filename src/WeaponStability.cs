@@ -14,10 +14,9 @@ public class WeaponStability : MonoBehaviour
 
 	void Update ()
 	{
-		// Integer division: stability below 20 divides by zero, and values such as 20 to 39 all
-		// give the same sway.
-		StabilityPos.x = Mathf.Sin (Time.time * 2) / (stabilityFactor / 20);
-		StabilityPos.y = Mathf.Sin (Time.time * 1.3f) * 0.5f / (stabilityFactor / 20);
+		// Sway shrinks in proportion to stability, from its base at 20.
+		StabilityPos.x = Mathf.Sin (Time.time * 2) / (stabilityFactor / 20f);
+		StabilityPos.y = Mathf.Sin (Time.time * 1.3f) * 0.5f / (stabilityFactor / 20f);
 		transform.localRotation = Quaternion.Euler (StabilityPos);
 	}
 }

@@ -5,7 +5,12 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public struct Ray { public Vector3 origin, direction; }
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+
+		public Vector3 GetPoint (float distance) { return origin + direction * distance; }
+	}
 
 	public struct RaycastHit
 	{

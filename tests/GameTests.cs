@@ -125,6 +125,8 @@ public class GameTests
 		Open ("MainMenu");
 		Run ("MainMenuController.OpenStorePopup", "StorePopupController.GoExchange", "set ExchangePopup.DiamondIF 3");
 		Assert.Equal ("60", Get<ExchangePopup> ().CoinText.text);
+		Run ("set ExchangePopup.DiamondIF -3");
+		Assert.Equal ("0", Get<ExchangePopup> ().CoinText.text);
 		Run ("set ExchangePopup.DiamondIF 9");
 		Assert.Equal ("5", Get<ExchangePopup> ().DiamondIF.text);
 		Assert.Equal ("100", Get<ExchangePopup> ().CoinText.text);
@@ -309,6 +311,7 @@ public class GameTests
 	[Fact]
 	public void AimTurnsWithinTheSpotLimitsTheWeaponSwaysAndTheCamerasFollow ()
 	{
+		WeaponsManager.Instance.SelectedWeapon.Stability = 30;
 		Play ();
 		Transform holder = GameObject.FindGameObjectWithTag ("Player").transform.Find ("WeaponHolder");
 		Quaternion sway = holder.localRotation;
@@ -316,6 +319,7 @@ public class GameTests
 		Run ("axis Horizontal 1", "wait 1", "axis Horizontal 0", "wait 3");
 		Assert.Equal (30, GameObject.FindGameObjectWithTag ("Player").transform.rotation.eulerAngles.y, 0);
 		Assert.NotEqual (sway, holder.localRotation);
+		Assert.Equal (Quaternion.Euler (Mathf.Sin (Time.time * 2) / 1.5f, Mathf.Sin (Time.time * 1.3f) / 3, 0).x, holder.localRotation.x, 5);
 		Run ("set PlayScreenController.ZoomSlider 3", "wait 1");
 		Assert.True (Tagged<Camera> ("ZoomCam").enabled);
 		Assert.False (Tagged<Camera> ("MainCamera").enabled);
@@ -368,14 +372,17 @@ public class GameTests
 	public void AKillDuringAStepThatMayNotDieFailsForTimingAfterThreeSeconds ()
 	{
 		Play ();
-		// Every shot sends the target to its last step first, so the kill happens during that step.
-		GameObject.FindGameObjectWithTag ("TargetData").GetComponent<TargetScript> ().Route.Last ().GetComponent<TargetActionData> ().CanDie = false;
+		// The target is in its wait step.
+		GameObject.FindGameObjectWithTag ("TargetData").GetComponent<TargetScript> ().Route [1].GetComponent<TargetActionData> ().CanDie = false;
 		Run ("PlayScreenController.AttemptShoot", "wait 1");
 		PlayScreenController play = Get<PlayScreenController> ();
 		Assert.Equal ("Wrong timing!", play.FailedPanel.GetComponent<FailHud> ().FailReasonText.text);
 		Assert.False (play.FailedPanel.activeSelf);
 		Run ("wait 2.5");
 		Assert.True (play.FailedPanel.activeSelf);
+		Assert.False (play.SucceedPanel.activeSelf);
+		Assert.Equal (0, Coins);
+		Assert.Single (Out.ToString ().Split ('\n'), line => line == "AdMob interstitial shown");
 	}
 
 	[Fact]
@@ -385,7 +392,7 @@ public class GameTests
 		Run ("PlayScreenController.AttemptShoot");
 		Assert.True (Tagged<Citizen> ("Target").IsDead);
 		Assert.True (Tagged<Camera> ("BulletCam").enabled);
-		Run ("wait 1");
+		Run ("wait 0.34", "PlayScreenController.AttemptShoot", "wait 0.66");
 		Assert.False (Tagged<Camera> ("BulletCam").enabled);
 		Assert.Equal (100, Coins);
 		Assert.Equal (1, PlayerPrefs.GetInt ("Mission_0_0_0"));
