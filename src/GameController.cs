@@ -75,7 +75,7 @@ public class GameController : MonoBehaviour
 	private void CreateCitizen (Vector3 pos)
 	{
 		GameObject obj = Instantiate (Resources.Load ("Citizen/tall-l") as GameObject);
-		obj.transform.position = new Vector3 (pos.x, pos.y, pos.z);
+		obj.transform.position = pos;
 		obj.GetComponent<Citizen> ().SetMaterial (CitizenMaterials [UnityEngine.Random.Range (0, CitizenMaterials.Length)]);
 		obj.SetActive (true);
 	}

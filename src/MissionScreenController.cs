@@ -82,7 +82,7 @@ public class MissionScreenController : MonoBehaviour
 		LevelNext.interactable = ActiveMissionGroup.Missions.Count > ActiveMission.Id + 1;
 		// The hint button appears when the mission's target health exceeds the selected weapon's
 		// damage.
-		DamageRecommendedBtn.gameObject.SetActive ((LevelsMngr.ActiveMission.Health  > WeaponsManager.Instance.SelectedWeapon.Damage)?true:false);
+		DamageRecommendedBtn.gameObject.SetActive (LevelsMngr.ActiveMission.Health  > WeaponsManager.Instance.SelectedWeapon.Damage);
 	}
 
 	void UpdateCity(City city)
@@ -91,11 +91,11 @@ public class MissionScreenController : MonoBehaviour
 		ActiveCity = city;
 		CitySelect.text = ActiveCity.Name;
 		// The mission detail panel stays hidden for the city with Id 1.
-		MissionDetail.SetActive (ActiveCity.Id == 1 ? false : true);
+		MissionDetail.SetActive (ActiveCity.Id != 1);
 
 		// The map prefab is loaded by city name, so each city needs a matching prefab under
 		// Resources/Maps.
-		GameObject map = Instantiate(Resources.Load("Maps/" + ActiveCity.Name) as GameObject) as GameObject;
+		GameObject map = Instantiate(Resources.Load("Maps/" + ActiveCity.Name) as GameObject);
 		map.transform.SetParent(MapLayer.transform);
 		// A new map is placed 994 units to the right of the last one, then slides to zero in
 		// Update.

@@ -140,12 +140,12 @@ public class PlayerShooting : MonoBehaviour
 				script.UpdateCollider ();
 
 				// Negative local z means the ray struck the citizen from behind.
-				bool isBack = cit.transform.InverseTransformPoint (shootHit.point).z < 0 ? true : false;
+				bool isBack = cit.transform.InverseTransformPoint (shootHit.point).z < 0;
 
 				if (Physics.Raycast (shootRay, out shootHit, range, shootableMask)) {
 
 					// Hits above 1.65 local units count as head shots.
-					bool isHead = cit.transform.InverseTransformPoint (shootHit.point).y > 1.65f ? true : false;
+					bool isHead = cit.transform.InverseTransformPoint (shootHit.point).y > 1.65f;
 
 					citizensHit.Add (new HitData (citScript, isBack, shootHit.distance, isHead));
 

@@ -40,7 +40,7 @@ public class SettingsPopupController : MonoBehaviour
 		// Falls back to the music slider when no blood slider is assigned.
 		Slider slider = BloodSlider != null ? BloodSlider : MusicSlider;
 		// Blood is on only when the slider sits exactly at 1.
-		SettingsManager.SetBloodStatus (slider.value == 1 ? true : false);
+		SettingsManager.SetBloodStatus (slider.value == 1);
 	}
 
 	public void SoundVolumeChanged ()
