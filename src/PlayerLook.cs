@@ -73,8 +73,8 @@ public class PlayerLook : MonoBehaviour
 		transform.rotation = Quaternion.Lerp (transform.rotation, Quaternion.Euler (PlayerXTargetAngle + OffsetX, PlayerYTargetAngle + OffsetY, 0), Time.unscaledDeltaTime * 3);
 	}
 
-	internal void LockMove (bool p)
+	internal void LockMove (bool locked)
 	{
-		DontMove = p;
+		DontMove = locked;
 	}
 }

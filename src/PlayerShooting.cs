@@ -116,7 +116,7 @@ public class PlayerShooting : MonoBehaviour
 		shootRay.origin = transform.position;
 		shootRay.direction = transform.forward;
 
-		Debug.DrawRay (transform.position, transform.forward * 100000f, Color.green, 20f);
+		Debug.DrawRay (transform.position, transform.forward * range, Color.green, 20f);
 
 		// First pass hits the coarse colliders of everyone on the ray; each one is then checked
 		// precisely against its mesh.
@@ -180,18 +180,18 @@ public class PlayerShooting : MonoBehaviour
 		}
 
 		// Every shot, hit or miss, sends all civilians running and makes every target escape.
-		Citizen script2;
-		GameObject[] gos = GameObject.FindGameObjectsWithTag ("Citizen");
-		for (int i = 0; i < gos.Length; i++) {
-			script2 = gos [i].GetComponent<Citizen> ();
-			script2.RunForestRun ();
+		Citizen citizen;
+		GameObject[] citizens = GameObject.FindGameObjectsWithTag ("Citizen");
+		for (int i = 0; i < citizens.Length; i++) {
+			citizen = citizens [i].GetComponent<Citizen> ();
+			citizen.RunForestRun ();
 		}
 
-		TargetScript script1;
-		GameObject[] gos1 = GameObject.FindGameObjectsWithTag ("TargetData");
-		for (int i = 0; i < gos1.Length; i++) {
-			script1 = gos1 [i].GetComponent<TargetScript> ();
-			script1.Escape ();
+		TargetScript target;
+		GameObject[] targets = GameObject.FindGameObjectsWithTag ("TargetData");
+		for (int i = 0; i < targets.Length; i++) {
+			target = targets [i].GetComponent<TargetScript> ();
+			target.Escape ();
 		}
 
 		Invoke ("DecreaseBullet", timeToCheck);
