@@ -8,7 +8,7 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-/// <summary>One test a job of design.md, each driving the example host as a player would.</summary>
+/// <summary>Each test drives the example host as a player would.</summary>
 public class GameTests
 {
 	readonly Host Game = new Host ();
